@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Background : MonoBehaviour
+{
+	public UITexture tex;
+	public UITexture tex2;
+
+	// Use this for initialization
+	void Start()
+	{
+		// Background n loads bg_0(n+1) and its pair bg_0(n+1)a; e.g. index 4 loads bg_05 and
+		// bg_05a.
+		string s = string.Format("{0:00}", GameManager.Instance.currBackground + 1);
+		Texture2D tex2d = (Texture2D)Resources.Load<Texture2D>("bg/bg_" + s);
+		tex.mainTexture = tex2d;
+
+		s += "a";
+		Texture2D tex2dd = (Texture2D)Resources.Load<Texture2D>("bg/bg_" + s);
+		tex2.mainTexture = tex2dd;
+
+		// GetLR picks the side layout; the two textures swap sides.
+		if (Record.GetLR() > 0)
+		{
+			tex.transform.localPosition = new Vector3(52f, 0f, 0f);
+			tex2.transform.localPosition = new Vector3(-640f, 0f, 0f);
+		} else
+		{
+			tex.transform.localPosition = new Vector3(-52f, 0f, 0f);
+			tex2.transform.localPosition = new Vector3(640f, 0f, 0f);
+		}
+	}
+}
