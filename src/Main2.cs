@@ -62,7 +62,10 @@ public class Main2 : MonoBehaviour {
 		if (!bTopBottomBar) {
 			GameObject prefab = (GameObject) Resources.Load("Prefabs/TopBottomBar");
 			GameObject bar = (GameObject) Instantiate(prefab);
-			
+			DontDestroyOnLoad(bar);
+			ISingleton<GameManager>.Instance.topBackground = bar.transform.FindChild("Top").GetComponent<UIWidget>();
+			ISingleton<GameManager>.Instance.bottomBackground = bar.transform.FindChild("Bottom").GetComponent<UIWidget>();
+
 			bTopBottomBar = true;
 		} else {
 			ISingleton<GameManager>.Instance.topBackground.color = ISingleton<GameManager>.Instance.skin [0];
@@ -95,6 +98,29 @@ public class Main2 : MonoBehaviour {
 			closeButton.localPosition = new Vector3(1040,-310,0f);
 			closeGoogle.localPosition = new Vector3(1040,-310,0f);
 		}
+	}
+
+	/// <summary>
+	/// The option panel's toggles flip the saved setting; music and sound follow through SoundManager.
+	/// </summary>
+	public void OnClickBGM()
+	{
+		Record.SetBGM (Record.GetBGM () > 0 ? 0 : 1);
+		ISingleton<SoundManager>.Instance.UpdateBGM ();
+		ISingleton<SoundManager>.Instance.PlaySound ("button");
+	}
+
+	public void OnClickSound()
+	{
+		Record.SetSound (Record.GetSound () > 0 ? 0 : 1);
+		ISingleton<SoundManager>.Instance.PlaySound ("button");
+	}
+
+	public void OnClickLR()
+	{
+		ISingleton<SoundManager>.Instance.PlaySound ("button");
+		Record.SetLR (Record.GetLR () > 0 ? 0 : 1);
+		UpdateLR ();
 	}
 
 	public void StartGame()

@@ -18,7 +18,7 @@ public class Player : Actor
 	/// </summary>
 	public void Touch()
 	{
-		if (state == ACTOR_STATE.WAITING)
+		if (state == ACTOR_STATE.STOP)
 		{
 			this.state = this.oldState;
 
