@@ -764,6 +764,8 @@ public class Game : MonoBehaviour {
 			ut.width = 16;
 			ut.height = width;
 		}
+
+		lstDynamicObject.Add (coin);
 	}
 
 	void LoadPingpongMonster(string[] line) {
