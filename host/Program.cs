@@ -7,11 +7,12 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The host example: plays the engine's part. It registers the prefabs and scenes, loads "Main" and
 /// runs frames of 1/60 s, reading one command a line from standard input:
-///   click NAME        taps the named object
+///   click NAME        taps the named object (not a menu button slid off the screen)
 ///   type NAME TEXT    puts text into the named label
 ///   back              the Android back key
 ///   wait SECONDS      runs that long
 ///   show              one status line
+///   show NAME         where the named object is (its local position)
 /// Options: --data DIR keeps saved progress in DIR (default: save/ beside the program);
 /// --offline starts without a network.
 /// </summary>
@@ -49,6 +50,12 @@ public static class Program
 			case "click":
 				GameObject target = Find(words);
 				if (target == null) return;
+				TweenPosition slide = target.GetComponent<TweenPosition>();
+				if (slide != null && slide.tweenFactor >= 1f)
+				{
+					Console.WriteLine(words[1] + " is slid off the screen");
+					return;
+				}
 				Engine.Frame(() => target.SendMessage("OnClick"));
 				break;
 			case "type":
@@ -65,7 +72,13 @@ public static class Program
 				for (int i = 0; i < Math.Round(seconds * 60f) && !Engine.quit; i++) Engine.Frame();
 				break;
 			case "show":
-				Console.WriteLine(Status());
+				if (words.Length == 1)
+				{
+					Console.WriteLine(Status());
+					break;
+				}
+				GameObject shown = Find(words);
+				if (shown != null) Console.WriteLine(words[1] + " at " + shown.transform.localPosition);
 				break;
 			default:
 				Console.WriteLine("unknown command: " + words[0] + " (click, type, back, wait, show)");
@@ -80,14 +93,14 @@ public static class Program
 		return go;
 	}
 
-	/// <summary>Scene, page, game state, stage, lives, coins left, player position (stage coordinates) and state.</summary>
+	/// <summary>Scene, page, game state, stage, lives, background, coins left, player position (stage coordinates) and state.</summary>
 	static string Status()
 	{
 		string status = "scene=" + SceneManager.GetActiveScene().name;
 		if (!ISingleton<GameManager>.IsCreated()) return status;
 		GameManager gm = ISingleton<GameManager>.Instance;
-		status += string.Format(" page={0} state={1} stage={2} saved={3} lives={4}", gm.currPage, gm.gameState,
-			gm.stageName, Record.GetCurrentStage(), Record.GetLifeCount());
+		status += string.Format(" page={0} state={1} stage={2} saved={3} lives={4} bg={5}", gm.currPage, gm.gameState,
+			gm.stageName, Record.GetCurrentStage(), Record.GetLifeCount(), gm.currBackground);
 		if (gm.game != null && gm.game.player != null)
 		{
 			Player p = gm.game.player;
