@@ -75,8 +75,8 @@ namespace UnityEngine
 
 		public void Stop()
 		{
+			if (isPlaying) Console.WriteLine("[music] stopped");
 			isPlaying = false;
-			Console.WriteLine("[music] stopped");
 		}
 
 		public void PlayOneShot(AudioClip sound) { Console.WriteLine("[sound] " + sound.name); }
