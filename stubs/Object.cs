@@ -37,8 +37,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return id; }
 
-		public override string ToString() { return name; }
-
 		public static Object Instantiate(Object original)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
