@@ -1,6 +1,7 @@
 // Stand-in for the game account service behind the engine's Social API: signs in, keeps the
 // reported leaderboard scores in account.txt under Application.persistentDataPath and answers them
 // back; the achievements and leaderboard screens are only announced. Answers come on a later frame.
+// Started offline (InternetReachabilityVerifier.startOffline), the sign-in fails.
 using System;
 using System.IO;
 
@@ -34,8 +35,9 @@ namespace UnityEngine
 			{
 				Engine.answers.Add(() =>
 				{
-					Console.WriteLine("[account] signed in");
-					callback(true);
+					bool online = !InternetReachabilityVerifier.startOffline;
+					Console.WriteLine(online ? "[account] signed in" : "[account] sign-in failed: offline");
+					callback(online);
 				});
 			}
 		}

@@ -81,13 +81,21 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void SignInRestoresClearedStagesFromTheLeaderboardScore()
+	public void SignInRestoresClearedStagesFromTheLeaderboardScoreButNotOffline()
 	{
 		HostRun run = new HostRun(null, "30").Play("wait 0.1; click StageButton; click Stage005; wait 0.1; show; click Stage004; wait 0.1; show");
 		Assert.Contains("[account] signed in", run.output);
 		Assert.Contains("clear count: 3", run.output);
 		Assert.Contains("scene=Main page=STAGE_LIST", run.Shows[0]);
 		Assert.Contains("scene=stg page=PLAY state=PLAY stage=stg_004 saved=3", run.Shows[1]);
+
+		HostRun offline = new HostRun(null, "30").Play("wait 5; back; show; wait 6; back; show; back; "
+			+ "click StageButton; click Stage004; wait 0.1; show", true);
+		Assert.Contains("[account] sign-in failed: offline", offline.output);
+		Assert.DoesNotContain("scores:", offline.output);
+		Assert.Contains("page=HOME", offline.Shows[0]);
+		Assert.Contains("page=QUIT_DIALOG", offline.Shows[1]);
+		Assert.Contains("page=STAGE_LIST", offline.Shows[2]);
 	}
 
 	[Fact]

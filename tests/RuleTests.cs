@@ -71,7 +71,7 @@ public class RuleTests
 	[Fact]
 	public void BackKeyFollowsThePageInPlay()
 	{
-		HostRun run = new HostRun("curr_stg=20").Play("wait 0.1; click PlayButton; wait 0.1; back; show; click LifeButton; back; show; "
+		HostRun run = new HostRun("curr_stg=20").Play("wait 10.1; click PlayButton; wait 0.1; back; show; click LifeButton; back; show; "
 			+ "click PauseButton; back; show; click LifeButton; click AdLifeButton; back; show; back; show; back; wait 0.1; show", true);
 		Assert.Contains("page=PLAY", run.Shows[0]);
 		Assert.Contains("page=PLAY", run.Shows[1]);
