@@ -7,7 +7,8 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The host example: plays the engine's part. It registers the prefabs and scenes, loads "Main" and
 /// runs frames of 1/60 s, reading one command a line from standard input:
-///   click NAME        taps the named object (not a menu button slid off the screen)
+///   click NAME        taps the named object (not a menu button slid off the screen, nor what lies
+///                     below an open menu's background)
 ///   type NAME TEXT    puts text into the named label
 ///   back              the Android back key
 ///   wait SECONDS      runs that long
@@ -54,6 +55,13 @@ public static class Program
 				if (slide != null && slide.tweenFactor >= 1f)
 				{
 					Console.WriteLine(words[1] + " is slid off the screen");
+					return;
+				}
+				Boundary cover = (Boundary)UnityEngine.Object.FindObjectOfType(typeof(Boundary));
+				UIWidget widget = target.GetComponent<UIWidget>();
+				if (cover != null && widget != null && widget.depth < cover.GetComponent<UIWidget>().depth)
+				{
+					Console.WriteLine(words[1] + " is under an open menu");
 					return;
 				}
 				Engine.Frame(() => target.SendMessage("OnClick"));

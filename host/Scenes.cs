@@ -113,7 +113,8 @@ static class Scenes
 		game.playerParent = Obj("PlayerParent", game.gameObject).transform;
 		game.startPos = Obj("StartPos", game.gameObject).transform;
 		game.monsters = new Game.MonsterInfo[0];
-		Button("TouchArea", root, game.OnTouch);
+		// The play area lies below every other widget, the menu frame's background (depth 0) too.
+		Button("TouchArea", root, game.OnTouch).GetComponent<UISprite>().depth = -1;
 
 		GameObject left = Obj("LeftSide", root), right = Obj("RightSide", root);
 		game.lefts = new Transform[] { left.transform };
@@ -126,6 +127,9 @@ static class Scenes
 
 		game.menuFrame = Obj("MenuFrame", root, false);
 		game.pauseBackground = Obj("PauseBackground", game.menuFrame).AddComponent<UITexture>();
+		game.pauseBackground.width = 1280;
+		game.pauseBackground.height = 720;
+		game.pauseBackground.gameObject.AddComponent<Boundary>();
 		game.menuCloseButton = Button("MenuCloseButton", game.menuFrame, game.OnClickClose, false).gameObject;
 		game.pauseMenu = Obj("PauseMenu", game.menuFrame, false);
 		game.pauseCloseButton = Button("PauseCloseButton", game.pauseMenu, game.OnClickClose).transform;

@@ -118,8 +118,9 @@ public class PlayTests
 	[Fact]
 	public void PauseFreezesThePlayAndCloseResumesIt()
 	{
-		HostRun run = new HostRun().Play(Launch("stg_001") + "click TouchArea; wait 0.5; click PauseButton; show; wait 1; show; click PauseCloseButton; wait 0.5; show");
+		HostRun run = new HostRun().Play(Launch("stg_001") + "click TouchArea; wait 0.5; click PauseButton; show; click TouchArea; wait 1; show; click PauseCloseButton; wait 0.5; show");
 		Assert.Contains("page=PAUSE", run.Shows[0]);
+		Assert.Contains("TouchArea is under an open menu", run.output);
 		Assert.Contains("player=(255,34) STOP", run.Shows[0]);
 		Assert.Contains("player=(255,34) STOP", run.Shows[1]);
 		Assert.Contains("page=PLAY", run.Shows[2]);
