@@ -247,7 +247,7 @@ public class Actor : MonoBehaviour
 
 		// The side offset is converted into world space through the game transform, because the
 		// rays are cast in world space while desirePos is kept in game-local space.
-		Vector3 offsetVec = game.transform.localToWorldMatrix.MultiplyPoint3x4(GetDir(_up) * (offset - 1));
+		Vector3 offsetVec = game.transform.localToWorldMatrix.MultiplyVector(GetDir(_up) * (offset - 1));
 
 		Vector3 vec1 = Vector3.zero;
 		Vector3 vec2 = Vector3.zero;
@@ -258,7 +258,7 @@ public class Actor : MonoBehaviour
 		GameObject targetObj2 = null;
 		GameObject targetObj3 = null;
 
-		if (Physics.Raycast(ray, out hit, mask))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			vec1 = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 			targetObj1 = hit.collider.gameObject;
@@ -269,14 +269,14 @@ public class Actor : MonoBehaviour
 		}
 
 		ray.origin = transform.position + offsetVec;
-		if (Physics.Raycast(ray, out hit, mask))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			vec2 = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 			targetObj2 = hit.collider.gameObject;
 		}
 
 		ray.origin = transform.position - offsetVec;
-		if (Physics.Raycast(ray, out hit, mask))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			vec3 = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 			targetObj3 = hit.collider.gameObject;
@@ -342,7 +342,7 @@ public class Actor : MonoBehaviour
 			ray.origin = transform.position;
 			int mask = 1 << LayerMask.NameToLayer("UI");
 
-			Vector3 offsetVec = game.transform.localToWorldMatrix.MultiplyPoint3x4(GetDir(_up) * (offset - 1));
+			Vector3 offsetVec = game.transform.localToWorldMatrix.MultiplyVector(GetDir(_up) * (offset - 1));
 
 			Vector3 vec1 = Vector3.zero;
 			Vector3 vec2 = Vector3.zero;
@@ -353,7 +353,7 @@ public class Actor : MonoBehaviour
 			GameObject targetObj2 = null;
 			GameObject targetObj3 = null;
 
-			if (Physics.Raycast(ray, out hit, mask))
+			if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 			{
 				if (hit.collider.gameObject.layer != 5)
 					Debug.Log(hit.collider.name + " " + hit.collider.gameObject.layer);
@@ -366,14 +366,14 @@ public class Actor : MonoBehaviour
 			}
 
 			ray.origin = transform.position + offsetVec;
-			if (Physics.Raycast(ray, out hit, mask))
+			if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 			{
 				vec2 = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 				targetObj2 = hit.collider.gameObject;
 			}
 
 			ray.origin = transform.position - offsetVec;
-			if (Physics.Raycast(ray, out hit, mask))
+			if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 			{
 				vec3 = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 				targetObj3 = hit.collider.gameObject;
@@ -408,6 +408,9 @@ public class Actor : MonoBehaviour
 				}
 			}
 
+			// No ray hit anything, so there is no glass to pass through.
+			if (targetObj == null)
+				break;
 			Glass glass = targetObj.GetComponentInChildren<Glass>();
 			if (glass == null)
 			{
@@ -494,8 +497,8 @@ public class Actor : MonoBehaviour
 		ray.origin = transform.position;
 		RaycastHit hit;
 		int mask = 1 << LayerMask.NameToLayer("UI");
-		Vector3 offsetVec = game.transform.localToWorldMatrix.MultiplyPoint3x4(GetDir(dir) * offset);
-		if (Physics.Raycast(ray, out hit, mask))
+		Vector3 offsetVec = game.transform.localToWorldMatrix.MultiplyVector(GetDir(dir) * offset);
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			Vector3 hitPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 			Vector3 originPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(ray.origin);
@@ -506,7 +509,7 @@ public class Actor : MonoBehaviour
 		}
 
 		ray.origin = transform.position + offsetVec;
-		if (Physics.Raycast(ray, out hit, mask))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			Vector3 hitPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 			Vector3 originPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(ray.origin);
@@ -516,7 +519,7 @@ public class Actor : MonoBehaviour
 			}
 		}
 		ray.origin = transform.position - offsetVec;
-		if (Physics.Raycast(ray, out hit, mask))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			Vector3 hitPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 			Vector3 originPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(ray.origin);
@@ -540,8 +543,8 @@ public class Actor : MonoBehaviour
 		ray.origin = transform.position;
 		RaycastHit hit;
 		int mask = 1 << LayerMask.NameToLayer("UI");
-		Vector3 offsetVec = game.transform.localToWorldMatrix.MultiplyPoint3x4(GetDir(dir) * offset);
-		if (Physics.Raycast(ray, out hit, mask))
+		Vector3 offsetVec = game.transform.localToWorldMatrix.MultiplyVector(GetDir(dir) * offset);
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			if (hit.collider.name == "SlowWall")
 			{
@@ -564,7 +567,7 @@ public class Actor : MonoBehaviour
 		ray.origin = transform.position;
 		RaycastHit hit;
 		int mask = 1 << LayerMask.NameToLayer("UI");
-		if (Physics.Raycast(ray, out hit, mask))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			if (hit.collider.name == "Glass")
 			{
@@ -595,9 +598,9 @@ public class Actor : MonoBehaviour
 		bool leftWall = false;
 		bool rightWall = false;
 
-		offsetVec = game.transform.localToWorldMatrix.MultiplyPoint3x4(GetDir(dir) * offset);
+		offsetVec = game.transform.localToWorldMatrix.MultiplyVector(GetDir(dir) * offset);
 		ray.origin = transform.position + offsetVec;
-		if (Physics.Raycast(ray, out hit, mask))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			Vector3 hitPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 			Vector3 originPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(ray.origin);
@@ -607,7 +610,7 @@ public class Actor : MonoBehaviour
 			}
 		}
 		ray.origin = transform.position - offsetVec;
-		if (Physics.Raycast(ray, out hit, mask))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			Vector3 hitPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 			Vector3 originPos = game.transform.worldToLocalMatrix.MultiplyPoint3x4(ray.origin);
@@ -625,7 +628,7 @@ public class Actor : MonoBehaviour
 		// If the centre ray hits something more than 0.05 units away, the actor reverses unless
 		// only the front edge is supported. turnDir then suppresses another reversal for the next
 		// 50 units.
-		if (Physics.Raycast(ray, out hit, mask) && hit.distance > 0.05f)
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask) && hit.distance > 0.05f)
 		{
 			if (!turnDir)
 			{

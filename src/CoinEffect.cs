@@ -14,14 +14,15 @@ public class CoinEffect : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hiding the textures makes the coin vanish at once while the respawn coroutine runs on this
-	/// object.
+	/// Hiding the textures and the collider makes the coin vanish at once while the respawn
+	/// coroutine runs on this object.
 	/// </summary>
 	void OnTriggerEnter (Collider other) {
 		if (other.tag == "PlayerEffect"){
 			foreach (UITexture myTexture in textures){
 				myTexture.enabled = false;
 			}
+			GetComponent<Collider>().enabled = false;
 			ISingleton<GameManager>.Instance.CoinEffectExplosion(transform.localPosition, transform.parent);
 
 			StartCoroutine(CreatePrefab());

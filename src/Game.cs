@@ -927,9 +927,9 @@ public class Game : MonoBehaviour {
 				Vector2 pivot = new Vector2 (coin.pivot.x, coin.pivot.y);
 				Vector2 dir = currPos - pivot;
 				dir.Normalize ();
-				// Vector2.Angle is unsigned (0 to 180), so points left and right of the pivot at
-				// the same height get the same start angle.
-				coin.currAngle = Vector2.Angle (dir, Vector2.up);
+				// Vector2.Angle is unsigned (0 to 180); a point right of the pivot takes the negative
+				// angle, since positive angles turn from up towards the left.
+				coin.currAngle = Vector2.Angle (dir, Vector2.up) * (dir.x > 0 ? -1f : 1f);
 
 				lstCircleObject.Add (coin);
 			}
@@ -1173,6 +1173,8 @@ public class Game : MonoBehaviour {
 	public void ContinueGame2() {
 		if (player != null) {
 			player.SetState(Actor.ACTOR_STATE.STOP);
+			// The dead player is replaced by the one LoadPlayer makes below.
+			Destroy (player.gameObject);
 		}
 
 		SetMovableObjectState (MovableObject.STATE.STOP);

@@ -32,6 +32,7 @@ public class TweenPanel : MonoBehaviour {
 				panel.clipOffset = clip;
 				
 				startTween = false;
+				currTime = 0f;
 				
 			}
 		}

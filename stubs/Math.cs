@@ -172,7 +172,7 @@ namespace UnityEngine
 				m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11]);
 		}
 
-		internal Vector3 MultiplyVector(Vector3 v)
+		public Vector3 MultiplyVector(Vector3 v)
 		{
 			return new Vector3(m[0] * v.x + m[1] * v.y + m[2] * v.z, m[4] * v.x + m[5] * v.y + m[6] * v.z, m[8] * v.x + m[9] * v.y + m[10] * v.z);
 		}
@@ -191,6 +191,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Infinity = float.PositiveInfinity;
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }

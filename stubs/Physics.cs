@@ -85,8 +85,8 @@ namespace UnityEngine
 
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		/// <summary>The nearest box on the layers of layerMask that the ray enters ahead of its origin.</summary>
-		public static bool Raycast(Ray ray, out RaycastHit hit, int layerMask)
+		/// <summary>The nearest box on the layers of layerMask that the ray enters ahead of its origin, within maxDistance.</summary>
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
 		{
 			hit = new RaycastHit();
 			float best = float.MaxValue;
@@ -94,7 +94,7 @@ namespace UnityEngine
 			{
 				if (!box.Live() || (box.isTrigger && !queriesHitTriggers) || ((1 << box.gameObject.layer) & layerMask) == 0) continue;
 				float t = box.Enter(ray);
-				if (t >= 0f && t < best)
+				if (t >= 0f && t <= maxDistance && t < best)
 				{
 					best = t;
 					hit.collider = box;

@@ -28,11 +28,11 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void CircleCoinsStartAboveThePivotAndATrapsStartAngleIsUnsigned()
+	public void CircleCoinsStartAboveThePivotAndATrapStartsOnItsPointsSideOfThePivot()
 	{
 		HostRun run = new HostRun().Play(Launch("test_movers") + "show CircleCoin(Clone); show CircleTrap(Clone)");
 		Assert.Equal("CircleCoin(Clone) at (158.3, 100.0, 0.0)", run.Where("CircleCoin(Clone)"));
-		Assert.Equal("CircleTrap(Clone) at (60.0, -1.7, 0.0)", run.Where("CircleTrap(Clone)"));
+		Assert.Equal("CircleTrap(Clone) at (260.0, 1.7, 0.0)", run.Where("CircleTrap(Clone)"));
 	}
 
 	[Fact]
