@@ -11,12 +11,10 @@ public class Background : MonoBehaviour
 		// Background n loads bg_0(n+1) and its pair bg_0(n+1)a; e.g. index 4 loads bg_05 and
 		// bg_05a.
 		string s = string.Format("{0:00}", GameManager.Instance.currBackground + 1);
-		Texture2D tex2d = (Texture2D)Resources.Load<Texture2D>("bg/bg_" + s);
-		tex.mainTexture = tex2d;
+		tex.mainTexture = Resources.Load<Texture2D>("bg/bg_" + s);
 
 		s += "a";
-		Texture2D tex2dd = (Texture2D)Resources.Load<Texture2D>("bg/bg_" + s);
-		tex2.mainTexture = tex2dd;
+		tex2.mainTexture = Resources.Load<Texture2D>("bg/bg_" + s);
 
 		// GetLR picks the side layout; the two textures swap sides.
 		if (Record.GetLR() > 0)

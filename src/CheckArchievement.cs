@@ -3,10 +3,6 @@ using UnityEngine;
 public class CheckArchievement : MonoBehaviour
 {
 
-	public CheckArchievement()
-	{
-	}
-
 	/// <summary>
 	/// Every full 10 of score unlocks one stage from the start; e.g. 35 marks stages 0, 1 and 2
 	/// cleared.

@@ -125,7 +125,7 @@ public class ClearEffect : MonoBehaviour
 	{
 		yield return new WaitForSeconds(_delayTime);
 
-		GameObject goCoinPrefab = (GameObject)Resources.Load<GameObject>("Prefabs/ClearEffect/CoinEffect");
+		GameObject goCoinPrefab = Resources.Load<GameObject>("Prefabs/ClearEffect/CoinEffect");
 		GameObject goCoin = Instantiate<GameObject>(goCoinPrefab);
 		goCoin.transform.parent = subPanel.transform;
 		goCoin.transform.localScale = Vector3.one;
@@ -143,15 +143,14 @@ public class ClearEffect : MonoBehaviour
 	void CreatePlayer(float _delayTime)
 	{
 		Vector3 v = new Vector3(-606f, -400f, 0f);
-		float ct = _delayTime;
-		StartCoroutine(CreatePlayer2(ct, v));
+		StartCoroutine(CreatePlayer2(_delayTime, v));
 	}
 
 	IEnumerator CreatePlayer2(float _delayTime, Vector3 pos)
 	{
 		yield return new WaitForSeconds(_delayTime);
 
-		GameObject goPlayerPrefab = (GameObject)Resources.Load<GameObject>("Prefabs/ClearEffect/PlayerEffect");
+		GameObject goPlayerPrefab = Resources.Load<GameObject>("Prefabs/ClearEffect/PlayerEffect");
 		GameObject goPlayer = Instantiate<GameObject>(goPlayerPrefab);
 		goPlayer.transform.parent = subPanel.transform;
 		goPlayer.transform.localScale = Vector3.one;
@@ -186,7 +185,7 @@ public class ClearEffect : MonoBehaviour
 		yield return new WaitForSeconds(5.5f);
 
 		{
-			GameObject goClearEffectPrefab = (GameObject)Resources.Load<GameObject>("Prefabs/ClearEffect/ClearEffect2");
+			GameObject goClearEffectPrefab = Resources.Load<GameObject>("Prefabs/ClearEffect/ClearEffect2");
 			GameObject goClearEffect = Instantiate<GameObject>(goClearEffectPrefab);
 			ClearEffect2 ce = goClearEffect.GetComponent<ClearEffect2>();
 			ce.backgroundTex = GameManager.Instance.clearEffectTexture;
@@ -218,8 +217,8 @@ public class ClearEffect : MonoBehaviour
 
 	public void CreateTopBottomBar(ClearEffect2 ce)
 	{
-		GameObject topBarPrefab = (GameObject)Resources.Load<GameObject>("Prefabs/ClearEffect/TopBar");
-		GameObject bottomBarPrefab = (GameObject)Resources.Load<GameObject>("Prefabs/ClearEffect/BottomBar");
+		GameObject topBarPrefab = Resources.Load<GameObject>("Prefabs/ClearEffect/TopBar");
+		GameObject bottomBarPrefab = Resources.Load<GameObject>("Prefabs/ClearEffect/BottomBar");
 
 		ce.topBarInstance = Instantiate<GameObject>(topBarPrefab);
 		ce.topBarInstance.transform.parent = GameManager.Instance.topBackground.transform;

@@ -36,7 +36,7 @@ public class CoinEffect : MonoBehaviour {
 	IEnumerator CreatePrefab (){
 		yield return new WaitForSeconds (0.3f);
 		GameObject goCoinPrefab = (GameObject)Resources.Load (prefabName);
-		GameObject goCoin = Instantiate (goCoinPrefab) as GameObject;
+		GameObject goCoin = Instantiate (goCoinPrefab);
 		goCoin.transform.parent = clearedParent;
 		goCoin.transform.localScale = Vector3.one;
 		goCoin.transform.localPosition = transform.localPosition;

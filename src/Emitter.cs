@@ -59,7 +59,7 @@ public class Emitter : MonoBehaviour {
 		// its parent.
 		for (int i=0;i<4; i++){
 			GameObject goShotPrefabObj = (GameObject)Resources.Load("Prefabs/Shot");
-			GameObject goShot = Instantiate(goShotPrefabObj) as GameObject;
+			GameObject goShot = Instantiate(goShotPrefabObj);
 			goShot.transform.parent = transform.parent;
 			goShot.transform.localScale = Vector3.one;
 			goShot.transform.localPosition = transform.localPosition;

@@ -379,7 +379,7 @@ public class Game : MonoBehaviour {
 		int height = int.Parse(line[4]);
 
 		GameObject obj = Resources.Load ("Prefabs/Wall") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 
 		obj_st.transform.parent = wallParent;
 		obj_st.transform.localScale = Vector3.one;
@@ -398,14 +398,14 @@ public class Game : MonoBehaviour {
 		b1.size = new Vector3 (width, height, 5f);
 		// The collider is centred on the sprite's extent, with a half-unit nudge on each axis. For
 		// example, width 40 and height 20 give a centre of (19.5, 10.5).
-		b1.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b1.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 
 		// The child Wall carries its own collider, which gets the same size and centre as the root
 		// one.
 		Wall w = obj_st.GetComponentInChildren<Wall>();
 		BoxCollider b2 = w.gameObject.GetComponent<BoxCollider> ();
 		b2.size = new Vector3 (width, height, 5f);
-		b2.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b2.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 	}
 
 	void LoadPlayer(string[] line) {
@@ -415,7 +415,7 @@ public class Game : MonoBehaviour {
 		Actor.ACTOR_DIR up = GetDirFromString(line [4]);
 
 		GameObject obj = Resources.Load ("Prefabs/Player") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 		obj_st.transform.parent = playerParent;
 		obj_st.transform.localScale = Vector3.one;
 		obj_st.transform.localPosition = new Vector3(x, y-720f, 0f) + defaultPos;
@@ -437,7 +437,7 @@ public class Game : MonoBehaviour {
 		Actor.ACTOR_DIR up = GetDirFromString(line [4]);
 
 		GameObject obj = Resources.Load ("Prefabs/Monster") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 
 		obj_st.transform.parent = monsterParent;
 		obj_st.transform.localScale = Vector3.one;
@@ -463,7 +463,7 @@ public class Game : MonoBehaviour {
 		float y = float.Parse(line[2]);
 
 		GameObject obj = Resources.Load ("Prefabs/Coin") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 		obj_st.transform.parent = staticCoinParent;
 		obj_st.transform.localScale = Vector3.one;
 		obj_st.transform.localPosition = new Vector3(x, y-720f, 0f) + defaultPos;
@@ -475,8 +475,8 @@ public class Game : MonoBehaviour {
 		float x = float.Parse(line[1]);
 		float y = float.Parse(line[2]);
 
-		GameObject obj = (GameObject)Resources.Load ("Prefabs/Trap") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj = Resources.Load ("Prefabs/Trap") as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 		obj_st.transform.parent = staticTrapParent;
 		obj_st.transform.localScale = Vector3.one;
 		obj_st.transform.localPosition = new Vector3(x, y-720f, 0f) + defaultPos;
@@ -496,7 +496,7 @@ public class Game : MonoBehaviour {
 		int count = int.Parse(line[5]);
 
 		GameObject obj = (GameObject)Resources.Load ("Prefabs/DynamicCoin");
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 		obj_st.transform.parent = dynamicCoinParent;
 		obj_st.transform.localScale = Vector3.one;
 		obj_st.transform.localPosition = new Vector3(x, y-720f, 0f) + defaultPos;
@@ -534,7 +534,7 @@ public class Game : MonoBehaviour {
 		int count = int.Parse(line[5]);
 
 		GameObject obj = (GameObject)Resources.Load ("Prefabs/DynamicTrap");
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 		obj_st.transform.parent = dynamicCoinParent;
 		obj_st.transform.localScale = Vector3.one;
 		obj_st.transform.localPosition = new Vector3(x, y-720f, 0f) + defaultPos;
@@ -588,7 +588,7 @@ public class Game : MonoBehaviour {
 				dir = AnimationOrTween.Direction.Reverse;
 			int currKey = int.Parse (line [index++]);
 			GameObject obj = (GameObject)Resources.Load ("Prefabs/RotationCoin");
-			GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+			GameObject obj_st = GameObject.Instantiate (obj);
 			obj_st.transform.parent = dynamicCoinParent;
 			obj_st.transform.localScale = Vector3.one;
 			obj_st.transform.localPosition = new Vector3 (x, y - 720f, 0f) + defaultPos;
@@ -620,7 +620,7 @@ public class Game : MonoBehaviour {
 				dir = AnimationOrTween.Direction.Reverse;
 			int currKey = int.Parse (line [index++]);
 			GameObject obj = (GameObject)Resources.Load ("Prefabs/RotationTrap");
-			GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+			GameObject obj_st = GameObject.Instantiate (obj);
 			obj_st.transform.parent = dynamicCoinParent;
 			obj_st.transform.localScale = Vector3.one;
 			obj_st.transform.localPosition = new Vector3 (x, y - 720f, 0f) + defaultPos;
@@ -641,7 +641,7 @@ public class Game : MonoBehaviour {
 		float y = float.Parse(line[2]);
 
 		GameObject obj = Resources.Load ("Prefabs/Emitter") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 		obj_st.transform.parent = staticCoinParent;
 		obj_st.transform.localScale = Vector3.one;
 		obj_st.transform.localPosition = new Vector3(x, y-720f, 0f) + defaultPos;
@@ -660,7 +660,7 @@ public class Game : MonoBehaviour {
 		int height = int.Parse(line[4]);
 
 		GameObject obj = Resources.Load ("Prefabs/Slow") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 
 		obj_st.transform.parent = frameParent;
 		obj_st.transform.localScale = Vector3.one;
@@ -675,12 +675,12 @@ public class Game : MonoBehaviour {
 
 		BoxCollider b1 = obj_st.GetComponent<BoxCollider> ();
 		b1.size = new Vector3 (width, height, 5f);
-		b1.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b1.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 
 		Wall w = obj_st.GetComponentInChildren<Wall>();
 		BoxCollider b2 = w.gameObject.GetComponent<BoxCollider> ();
 		b2.size = new Vector3 (width, height, 5f);
-		b2.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b2.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 	}
 
 	void LoadSnake(string[] line) {
@@ -690,7 +690,7 @@ public class Game : MonoBehaviour {
 		Actor.ACTOR_DIR up = GetDirFromString(line [4]);
 
 		GameObject obj = Resources.Load ("Prefabs/Snake") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 
 		obj_st.transform.parent = monsterParent;
 		obj_st.transform.localScale = Vector3.one;
@@ -729,7 +729,7 @@ public class Game : MonoBehaviour {
 		int count = int.Parse(line[6]);
 
 		GameObject obj = (GameObject)Resources.Load ("Prefabs/Move");
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 		obj_st.transform.parent = dynamicCoinParent;
 		obj_st.transform.localScale = Vector3.one;
 		obj_st.transform.localPosition = new Vector3(x, y-720f, 0f) + defaultPos;
@@ -783,7 +783,7 @@ public class Game : MonoBehaviour {
 		int count = int.Parse(line[7]);
 
 		GameObject obj = (GameObject)Resources.Load ("Prefabs/PingpongMonster");
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 		obj_st.transform.parent = dynamicCoinParent;
 		obj_st.transform.localScale = Vector3.one;
 		obj_st.transform.localPosition = new Vector3(x, y-720f, 0f) + defaultPos;
@@ -815,7 +815,7 @@ public class Game : MonoBehaviour {
 		int height = int.Parse(line[4]);
 
 		GameObject obj = Resources.Load ("Prefabs/Glass") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 
 		obj_st.transform.parent = wallParent;
 		obj_st.transform.localScale = Vector3.one;
@@ -831,7 +831,7 @@ public class Game : MonoBehaviour {
 
 		BoxCollider b1 = obj_st.GetComponent<BoxCollider> ();
 		b1.size = new Vector3 (width, height, 5f);
-		b1.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b1.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 
 		Glass w = obj_st.GetComponentInChildren<Glass>();
 
@@ -849,7 +849,7 @@ public class Game : MonoBehaviour {
 
 		BoxCollider b2 = w.gameObject.GetComponent<BoxCollider> ();
 		b2.size = new Vector3 (width, height, 5f);
-		b2.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b2.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 
 		// The inner collider is widened by 100 across the pane's thin axis, so it reaches farther
 		// than the drawn glass on both sides.
@@ -878,7 +878,7 @@ public class Game : MonoBehaviour {
 			if (num > 0) { // 코인
 				for (int j = 0; j < num; j++) {
 					GameObject obj = (GameObject)Resources.Load ("Prefabs/CircleCoin");
-					GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+					GameObject obj_st = GameObject.Instantiate (obj);
 					obj_st.transform.parent = dynamicCoinParent;
 					obj_st.transform.localScale = Vector3.one;
 					obj_st.transform.localPosition = new Vector3 (x, y - 720f, 0f) + defaultPos;
@@ -910,7 +910,7 @@ public class Game : MonoBehaviour {
 				}
 			} else { // 가시
 				GameObject obj = (GameObject)Resources.Load ("Prefabs/CircleTrap");
-				GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+				GameObject obj_st = GameObject.Instantiate (obj);
 				obj_st.transform.parent = dynamicCoinParent;
 				obj_st.transform.localScale = Vector3.one;
 				obj_st.transform.localPosition = new Vector3 (x, y - 720f, 0f) + defaultPos;
@@ -943,7 +943,7 @@ public class Game : MonoBehaviour {
 		int height = int.Parse(line[4]);
 
 		GameObject obj = Resources.Load ("Prefabs/Wall") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 
 		obj_st.transform.parent = frameParent;
 		obj_st.transform.localScale = Vector3.one;
@@ -957,12 +957,12 @@ public class Game : MonoBehaviour {
 
 		BoxCollider b1 = obj_st.GetComponent<BoxCollider> ();
 		b1.size = new Vector3 (width, height, 5f);
-		b1.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b1.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 
 		Wall w = obj_st.GetComponentInChildren<Wall>();
 		BoxCollider b2 = w.gameObject.GetComponent<BoxCollider> ();
 		b2.size = new Vector3 (width, height, 5f);
-		b2.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b2.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 	}
 
 	void LoadSlowFrame (string[] line) {
@@ -972,7 +972,7 @@ public class Game : MonoBehaviour {
 		int height = int.Parse(line[4]);
 
 		GameObject obj = Resources.Load ("Prefabs/Slow") as GameObject;
-		GameObject obj_st = GameObject.Instantiate (obj) as GameObject;
+		GameObject obj_st = GameObject.Instantiate (obj);
 
 		obj_st.transform.parent = wallParent;
 		obj_st.transform.localScale = Vector3.one;
@@ -987,12 +987,12 @@ public class Game : MonoBehaviour {
 
 		BoxCollider b1 = obj_st.GetComponent<BoxCollider> ();
 		b1.size = new Vector3 (width, height, 5f);
-		b1.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b1.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 
 		Wall w = obj_st.GetComponentInChildren<Wall>();
 		BoxCollider b2 = w.gameObject.GetComponent<BoxCollider> ();
 		b2.size = new Vector3 (width, height, 5f);
-		b2.center = new Vector3 ((float)width * 0.5f - 0.5f, (float)height * 0.5f + 0.5f, 0f);
+		b2.center = new Vector3 (width * 0.5f - 0.5f, height * 0.5f + 0.5f, 0f);
 	}
 
 	Actor.ACTOR_DIR GetDirFromString(string str) {

@@ -237,7 +237,7 @@ public class GameManager : ISingleton<GameManager>
 				_v.x += x * 4f;
 				_v.y += y * 4f;
 
-				GameObject prefab = (GameObject)Resources.Load<GameObject>("Prefabs/CoinExplosion");
+				GameObject prefab = Resources.Load<GameObject>("Prefabs/CoinExplosion");
 
 				GameObject go = Instantiate<GameObject>(prefab);
 				go.transform.parent = _p;
@@ -268,7 +268,7 @@ public class GameManager : ISingleton<GameManager>
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject goCoinExpPrefab = (GameObject)Resources.Load<GameObject>("Prefabs/CoinExplosion2");
+			GameObject goCoinExpPrefab = Resources.Load<GameObject>("Prefabs/CoinExplosion2");
 			GameObject goCoinExp = Instantiate<GameObject>(goCoinExpPrefab);
 			goCoinExp.transform.parent = _p;
 			goCoinExp.transform.localScale = Vector3.one;
@@ -287,7 +287,7 @@ public class GameManager : ISingleton<GameManager>
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject goCoinExpPrefab = (GameObject)Resources.Load<GameObject>("Prefabs/ClearEffect/CoinExplosion3");
+			GameObject goCoinExpPrefab = Resources.Load<GameObject>("Prefabs/ClearEffect/CoinExplosion3");
 			GameObject goCoinExp = Instantiate<GameObject>(goCoinExpPrefab);
 			goCoinExp.transform.parent = _p;
 			goCoinExp.transform.localScale = Vector3.one;
@@ -321,7 +321,7 @@ public class GameManager : ISingleton<GameManager>
 				_v.x += x * 4f;
 				_v.y += y * 4f;
 
-				GameObject prefab = (GameObject)Resources.Load<GameObject>("Prefabs/PlayerExplosion");
+				GameObject prefab = Resources.Load<GameObject>("Prefabs/PlayerExplosion");
 
 				GameObject go = Instantiate<GameObject>(prefab);
 				// Fragments go under the player's grandparent so they stay visible after the
@@ -418,7 +418,7 @@ public class GameManager : ISingleton<GameManager>
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject goShotExpPrefab = (GameObject)Resources.Load<GameObject>("Prefabs/ShotExplosion");
+			GameObject goShotExpPrefab = Resources.Load<GameObject>("Prefabs/ShotExplosion");
 			GameObject goShotExp = Instantiate<GameObject>(goShotExpPrefab);
 			goShotExp.transform.parent = _p;
 			goShotExp.transform.localScale = Vector3.one;
@@ -534,14 +534,14 @@ public class GameManager : ISingleton<GameManager>
 			go.SetActive(false);
 			go.SetActive(true);
 
-			GameObject backGroundParent = (GameObject)game.frameParent2.parent.gameObject;
+			GameObject backGroundParent = game.frameParent2.parent.gameObject;
 			TweenPanel tween = backGroundParent.GetComponent<TweenPanel>();
 			tween.startTween = true;
 
 			ISingleton<SoundManager>.Instance.PauseBGMandPlayBGM(5f);
 			ISingleton<SoundManager>.Instance.PlaySound("result");
 
-			GameObject prefab2 = (GameObject)Resources.Load<GameObject>("Prefabs/ClearEffect/ClearEffect");
+			GameObject prefab2 = Resources.Load<GameObject>("Prefabs/ClearEffect/ClearEffect");
 
 			GameObject go2 = Instantiate<GameObject>(prefab2);
 
@@ -637,8 +637,7 @@ public class GameManager : ISingleton<GameManager>
 		}
 		else
 		{
-			string fileName = string.Format("{0}/{1}", Application.persistentDataPath, filename);
-			return fileName;
+			return string.Format("{0}/{1}", Application.persistentDataPath, filename);
 		}
 	}
 

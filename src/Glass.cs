@@ -109,7 +109,7 @@ public class Glass : MonoBehaviour {
 							
 						
 								GameObject prefab = (GameObject) Resources.Load("Prefabs/MonsterExplosion");
-								GameObject newExp = (GameObject) Instantiate(prefab);
+								GameObject newExp = Instantiate(prefab);
 								newExp.transform.parent = this.transform.parent.parent;
 								newExp.transform.localScale = Vector3.one;
 								newExp.transform.localPosition = newPos;
@@ -147,7 +147,7 @@ public class Glass : MonoBehaviour {
 
 					for (int i = 0; i < count; i++) {
 						GameObject prefab = (GameObject) Resources.Load("Prefabs/GlassExplosion");
-						GameObject newExp = (GameObject) Instantiate(prefab);
+						GameObject newExp = Instantiate(prefab);
 						newExp.transform.parent = this.transform.parent.parent;
 						newExp.transform.localScale = Vector3.one;
 						newExp.transform.localPosition = currPos;
@@ -178,7 +178,7 @@ public class Glass : MonoBehaviour {
 
 					for (int i = 0; i < count; i++) {
 						GameObject prefab = (GameObject) Resources.Load("Prefabs/GlassExplosion");
-						GameObject newExp = (GameObject) Instantiate(prefab);
+						GameObject newExp = Instantiate(prefab);
 						newExp.transform.parent = this.transform.parent.parent;
 						newExp.transform.localScale = Vector3.one;
 						newExp.transform.localPosition = currPos;

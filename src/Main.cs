@@ -14,17 +14,11 @@ public class Main : MonoBehaviour {
     /// </summary>
     public void StartGame()
 	{
-		string stageNameText = stageName.text;
-		string playerSpeedText = playerSpeed.text;
-		string dynamicObjectSpeedText = dynamicObjectSpeed.text;
-		string snakeSpeedText = snakeSpeed.text;
-		string moveSpeedText = moveSpeed.text;
-
-		ISingleton<GameManager>.Instance.stageName = stageNameText;
-		ISingleton<GameManager>.Instance.playerSpeed = float.Parse(playerSpeedText);
-		ISingleton<GameManager>.Instance.dynamicObjectSpeed = float.Parse(dynamicObjectSpeedText);
-		ISingleton<GameManager>.Instance.snakeSpeed = float.Parse(snakeSpeedText);
-		ISingleton<GameManager>.Instance.moveSpeed = float.Parse(moveSpeedText);
+		ISingleton<GameManager>.Instance.stageName = stageName.text;
+		ISingleton<GameManager>.Instance.playerSpeed = float.Parse(playerSpeed.text);
+		ISingleton<GameManager>.Instance.dynamicObjectSpeed = float.Parse(dynamicObjectSpeed.text);
+		ISingleton<GameManager>.Instance.snakeSpeed = float.Parse(snakeSpeed.text);
+		ISingleton<GameManager>.Instance.moveSpeed = float.Parse(moveSpeed.text);
         ISingleton<GameManager>.Instance.coinExpType = coinExpType.value;
 
 		ISingleton<GameManager> .Instance.ChangeBackground();

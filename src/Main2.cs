@@ -61,7 +61,7 @@ public class Main2 : MonoBehaviour {
 
 		if (!bTopBottomBar) {
 			GameObject prefab = (GameObject) Resources.Load("Prefabs/TopBottomBar");
-			GameObject bar = (GameObject) Instantiate(prefab);
+			GameObject bar = Instantiate(prefab);
 			DontDestroyOnLoad(bar);
 			ISingleton<GameManager>.Instance.topBackground = bar.transform.FindChild("Top").GetComponent<UIWidget>();
 			ISingleton<GameManager>.Instance.bottomBackground = bar.transform.FindChild("Bottom").GetComponent<UIWidget>();
