@@ -355,7 +355,7 @@ public class Actor : MonoBehaviour
 
 			if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 			{
-				if (hit.collider.gameObject.layer != 5)
+				if (hit.collider.gameObject.layer != LayerMask.NameToLayer("UI"))
 					Debug.Log(hit.collider.name + " " + hit.collider.gameObject.layer);
 				vec1 = game.transform.worldToLocalMatrix.MultiplyPoint3x4(hit.point);
 				targetObj1 = hit.collider.gameObject;

@@ -450,12 +450,12 @@ public class Game : MonoBehaviour {
 		// Monsters use the player speed, not a speed of their own.
 		m.speed = speed;
 
-		MonsterInfo2 monstx;
-		monstx = new MonsterInfo2 ();
-		monstx.monster = m;
+		MonsterInfo2 info;
+		info = new MonsterInfo2 ();
+		info.monster = m;
 		// The raw line is stored so ContinueGame2 can rebuild the monster at its start position.
-		monstx.monsterInfo = line;
-		lstMonster.Add (monstx);
+		info.monsterInfo = line;
+		lstMonster.Add (info);
 	}
 
 	void LoadStaticCoin(string[] line) {
@@ -734,18 +734,18 @@ public class Game : MonoBehaviour {
 		obj_st.transform.localScale = Vector3.one;
 		obj_st.transform.localPosition = new Vector3(x, y-720f, 0f) + defaultPos;
 
-		Move coin = obj_st.GetComponent<Move>();
-		coin.currPos = new Vector3(x, y-720f, 0f) + defaultPos;
-		coin.dir = dir;
-		coin.speed = moveSpeed;
-		coin.currKey = currKey;
+		Move move = obj_st.GetComponent<Move>();
+		move.currPos = new Vector3(x, y-720f, 0f) + defaultPos;
+		move.dir = dir;
+		move.speed = moveSpeed;
+		move.currKey = currKey;
 
-		coin.lstKeyFrame.Clear ();
+		move.lstKeyFrame.Clear ();
 		int index = 7;
 		for (int i = 0; i < count; i++) {
 			x = float.Parse (line [index++]);
 			y = float.Parse (line [index++]);
-			coin.lstKeyFrame.Add (new Vector3 (x, y - 720f, 0f) + defaultPos);
+			move.lstKeyFrame.Add (new Vector3 (x, y - 720f, 0f) + defaultPos);
 		}
 
 		BoxCollider b1 = obj_st.GetComponent<BoxCollider> ();
@@ -753,8 +753,8 @@ public class Game : MonoBehaviour {
 		// At least two keyframes are needed here. The first segment's direction decides
 		// orientation: if it is wider than tall, the bar lies horizontal with thickness 16,
 		// otherwise vertical.
-		float width2 = Mathf.Abs(coin.lstKeyFrame[0].x - coin.lstKeyFrame[1].x);
-		float height2 = Mathf.Abs(coin.lstKeyFrame[0].y - coin.lstKeyFrame[1].y);
+		float width2 = Mathf.Abs(move.lstKeyFrame[0].x - move.lstKeyFrame[1].x);
+		float height2 = Mathf.Abs(move.lstKeyFrame[0].y - move.lstKeyFrame[1].y);
 		if (width2 > height2) {
 			b1.size = new Vector3 (width, 10f, 5f);
 			ut.width = width;
@@ -765,7 +765,7 @@ public class Game : MonoBehaviour {
 			ut.height = width;
 		}
 
-		lstDynamicObject.Add (coin);
+		lstDynamicObject.Add (move);
 	}
 
 	void LoadPingpongMonster(string[] line) {
@@ -915,23 +915,23 @@ public class Game : MonoBehaviour {
 				obj_st.transform.localScale = Vector3.one;
 				obj_st.transform.localPosition = new Vector3 (x, y - 720f, 0f) + defaultPos;
 
-				CircleTrap coin = obj_st.GetComponent<CircleTrap> ();
-				coin.currPos = obj_st.transform.localPosition;
-				coin.pivot = new Vector3 (pivot_x, pivot_y - 720f, 0f) + defaultPos;
-				coin.ccw = ccw;
-				coin.currAngle = 0;
-				coin.speed = dynamicObjectSpeed / 10;
+				CircleTrap trap = obj_st.GetComponent<CircleTrap> ();
+				trap.currPos = obj_st.transform.localPosition;
+				trap.pivot = new Vector3 (pivot_x, pivot_y - 720f, 0f) + defaultPos;
+				trap.ccw = ccw;
+				trap.currAngle = 0;
+				trap.speed = dynamicObjectSpeed / 10;
 
 				// 시작 지점의 각도를 구한다.
-				Vector2 currPos = new Vector2(coin.currPos.x, coin.currPos.y);
-				Vector2 pivot = new Vector2 (coin.pivot.x, coin.pivot.y);
+				Vector2 currPos = new Vector2(trap.currPos.x, trap.currPos.y);
+				Vector2 pivot = new Vector2 (trap.pivot.x, trap.pivot.y);
 				Vector2 dir = currPos - pivot;
 				dir.Normalize ();
 				// Vector2.Angle is unsigned (0 to 180); a point right of the pivot takes the negative
 				// angle, since positive angles turn from up towards the left.
-				coin.currAngle = Vector2.Angle (dir, Vector2.up) * (dir.x > 0 ? -1f : 1f);
+				trap.currAngle = Vector2.Angle (dir, Vector2.up) * (dir.x > 0 ? -1f : 1f);
 
-				lstCircleObject.Add (coin);
+				lstCircleObject.Add (trap);
 			}
 		}
 	}

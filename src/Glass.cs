@@ -91,10 +91,10 @@ public class Glass : MonoBehaviour {
 				for (int i = game.lstMonster.Count - 1; i >= 0; i--) {
 					Monster monster = game.lstMonster [i].monster;
 
-					GameObject gm = monster.CheckGlass ();
+					GameObject glassObj = monster.CheckGlass ();
 					// Only monsters whose CheckGlass result is this glass's parent object are
 					// destroyed with it.
-					if ( gm != null && this.transform.parent.gameObject.GetInstanceID() == gm.GetInstanceID())
+					if ( glassObj != null && this.transform.parent.gameObject.GetInstanceID() == glassObj.GetInstanceID())
 					{
 						Vector3 pos = monster.transform.localPosition;
 						// Starts 14 units left and below the monster so the 6x6 grid at 4-unit
@@ -119,12 +119,12 @@ public class Glass : MonoBehaviour {
 								Vector3 posNorm = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
 								posNorm.Normalize();
 
-								UITexture tex = newExp.GetComponent<UITexture>();
+								UITexture expTex = newExp.GetComponent<UITexture>();
 
-								tex.color = Color.black;
+								expTex.color = Color.black;
 								int size = Random.Range(8, 16);
-								tex.width = size;
-								tex.height = size;
+								expTex.width = size;
+								expTex.height = size;
 
 								// Smaller pieces are pushed harder: size 8 gives (8.1)*6 = 48.6,
 								// size 15 gives 1.1*6 = 6.6.
@@ -161,9 +161,9 @@ public class Glass : MonoBehaviour {
 
 						currPos += new Vector3(8, 0f, 0f);
 
-						UITexture tex = newExp.GetComponent<UITexture>();
+						UITexture expTex = newExp.GetComponent<UITexture>();
 
-						tex.color = new Color(41 / 255f, 55 / 255f, 143 / 255f, 102/255f);
+						expTex.color = new Color(41 / 255f, 55 / 255f, 143 / 255f, 102/255f);
 					}
 				}
 				else {
@@ -192,9 +192,9 @@ public class Glass : MonoBehaviour {
 
 						currPos += new Vector3(0, 8f, 0f);
 
-						UITexture tex = newExp.GetComponent<UITexture>();
+						UITexture expTex = newExp.GetComponent<UITexture>();
 
-						tex.color = new Color(41 / 255f, 55 / 255f, 143 / 255f, 102/255f);
+						expTex.color = new Color(41 / 255f, 55 / 255f, 143 / 255f, 102/255f);
 					}
 				}
 

@@ -395,7 +395,7 @@ public class Main2 : MonoBehaviour {
 
 	public void ShowArchievement()
 	{
-		SocialAPI.ShowAhciveUI ();
+		SocialAPI.ShowAchievementUI ();
 	}
 
 	public void ShowLeaderBoard()

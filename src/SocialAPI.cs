@@ -64,7 +64,7 @@ public class SocialAPI : MonoBehaviour
 		}
 	}
 
-	public static void ShowAhciveUI()
+	public static void ShowAchievementUI()
 	{
 		Social.ShowAchievementsUI();
 	}

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The home menu's jobs, run through the host as a player would.</summary>
+/// <summary>What the home menu does, run through the host as a player would.</summary>
 public class MenuTests
 {
 	[Fact]

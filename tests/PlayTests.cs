@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The play scene's jobs, run through the host as a player would.</summary>
+/// <summary>What the play scene does, run through the host as a player would.</summary>
 public class PlayTests
 {
 	static string Launch(string stage) { return string.Format(HostRun.Launch, stage); }

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on.</summary>
+/// <summary>The rules that play and the menus rest on.</summary>
 public class RuleTests
 {
 	static string Launch(string stage, string dynamicSpeed = "300")
