@@ -101,7 +101,7 @@ public class ClearEffect : MonoBehaviour
 		stageInfo[0].SetActive(!b);
 		stageInfo[1].SetActive(b);
 
-		StartCoroutine(CaptureScreenShot());
+		StartCoroutine(LoadNextStageLater());
 	}
 
 	void Update()
@@ -179,7 +179,7 @@ public class ClearEffect : MonoBehaviour
 		EventDelegate.Remove(tp.onFinished, ChangePlayerRoute);
 	}
 
-	IEnumerator CaptureScreenShot()
+	IEnumerator LoadNextStageLater()
 	{
 		// Wait matches the 5s pause of the background music set in DecCoin.
 		yield return new WaitForSeconds(5.5f);
